@@ -341,13 +341,13 @@ public class LevelMap : MonoBehaviour {
         xPosition = RapArea.position.x - TerrainObject.position.x;
         yPosition = RapArea.position.z - TerrainObject.position.z;
 
-        BoarBlip.localPosition =
+        RapBlip.localPosition =
         new Vector3(
             (xPosition / terrainWidth) * Map.rect.width,
             (yPosition / terrainHeight) * Map.rect.height,
             0f);
 
-        BoarBlip.localEulerAngles = new Vector3(0f, 0f, 0f);
+        RapBlip.localEulerAngles = new Vector3(0f, 0f, 0f);
 
         //Dino
 

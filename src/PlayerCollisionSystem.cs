@@ -111,6 +111,12 @@ public class PlayerCollisionSystem : MonoBehaviour {
 			SingletonForScripts<UIReferenceManager>.Instance.ShowButton("Sleep");
 		}
 
+		if(other.gameObject.tag == "Enemy")
+		{
+			canAttack = true;
+			TargetObject = other.gameObject;
+		}
+
 		if(other.gameObject.tag == "Dead")
 		{
 			SingletonForScripts<UIReferenceManager>.Instance.ShowButton("Eat");

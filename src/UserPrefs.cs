@@ -108,8 +108,8 @@ public class UserPrefs : MonoBehaviour
         
 		// Each value falls back to its current static value when the key is missing.
 		CurrentLevel = PreviewLabs.PlayerPrefs.GetInt("CurrentLevel",CurrentLevel);
-		CurrentLevelXP = float.Parse(PreviewLabs.PlayerPrefs.GetString("CurrentLevelXP",CurrentLevelXP.ToString()));
-		Gems = PreviewLabs.PlayerPrefs.GetInt("Gems",901201200);
+		CurrentLevelXP = PreviewLabs.PlayerPrefs.GetFloat("CurrentLevelXP",CurrentLevelXP);
+		Gems = PreviewLabs.PlayerPrefs.GetInt("Gems",Gems);
 		temp = PreviewLabs.PlayerPrefs.GetString("PlayerRecord",temp);
 		dentemp = PreviewLabs.PlayerPrefs.GetString("DenRecord",dentemp);
 		ElectricAttack = PreviewLabs.PlayerPrefs.GetInt("ElectricAttack",ElectricAttack);

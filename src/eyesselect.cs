@@ -1,0 +1,9 @@
+/// <summary>
+/// Eye texture of pachy_cs; the value indexes its eyes array.
+/// </summary>
+public enum eyesselect
+{
+	EyesA,
+	EyesB,
+	EyesC
+}
