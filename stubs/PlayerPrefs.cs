@@ -1,5 +1,6 @@
 // Working replacement for the PreviewLabs PlayerPrefs package: typed keys kept in memory, every key
-// written to one file under Application.persistentDataPath by Flush and read back on first use.
+// written to one file under Application.persistentDataPath by Flush, and when the program ends, as
+// Unity writes its own prefs on quit; the file is read back on first use.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -12,6 +13,11 @@ namespace PreviewLabs
 	{
 		static Dictionary<string, object> prefs;
 		static string loadedFrom;
+
+		static PlayerPrefs()
+		{
+			AppDomain.CurrentDomain.ProcessExit += (sender, e) => { if (prefs != null) Flush(); };
+		}
 
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
 
