@@ -35,8 +35,14 @@ public class Controller : Player {
 		BodyRenderer().material.color = new Color((color >> 16 & 255) / 255f, (color >> 8 & 255) / 255f, (color & 255) / 255f);
 	}
 
+	/// <summary>
+	/// A member that has no record yet, a grown cub or a new clan member, gets a key like the
+	/// leader's.
+	/// </summary>
 	public void SaveData()
 	{
+		if (string.IsNullOrEmpty(DataKey))
+			DataKey = Name + Random.Range(1, 15);
 		GameObject.FindWithTag("LevelManager").GetComponent<PlyerSaveData>().SaveUnit(DataKey, Name, isFemale ? "F" : "M", transform.position, BodyRenderer().material.color.ToHexStringRGB());
 	}
 
@@ -194,13 +200,12 @@ public class Controller : Player {
 		case "JoinClan":
 			if (collision.ClanObject != null)
 			{
-				// Named like a grown cub, keyed like the leader; its stats and HUD row start as
-				// PlayerStatsSystem.Awake starts them for any member.
+				// Named like a grown cub; its stats and HUD row start as PlayerStatsSystem.Awake
+				// starts them for any member.
 				Controller member = collision.ClanObject.GetComponent<Controller>();
 				member.IsEnemy = false;
 				member.Name = Constants.Lion_Names[Random.Range(0, Constants.Lion_Names.Length)];
 				member.gameObject.name = member.Name;
-				member.DataKey = member.Name + Random.Range(1, 15);
 				member.setPartnerOrPlayer(false);
 				member.GetComponent<PlayerStatsSystem>().enabled = true;
 				member.GetComponent<PlayerStatsSystem>().Awake();
