@@ -241,25 +241,24 @@ public class Controller : Player {
 			break;
 
 		case "PowerAttack":
-			if (UserPrefs.PowerAttack > 0)
-			{
-				UserPrefs.PowerAttack--;
-				SpecialAttack("PowerAttack");
-			}
+			SpecialAttack(ref UserPrefs.PowerAttack, "PowerAttack");
 			break;
 
 		case "ElectricAttack":
-			if (UserPrefs.ElectricAttack > 0)
-			{
-				UserPrefs.ElectricAttack--;
-				SpecialAttack("ElectricAttack");
-			}
+			SpecialAttack(ref UserPrefs.ElectricAttack, "ElectricAttack");
 			break;
 		}
 	}
 
-	void SpecialAttack(string animation)
+	/// <summary>
+	/// A charge is spent and saved, then the attack hits harder than a plain one.
+	/// </summary>
+	void SpecialAttack(ref int charges, string animation)
 	{
+		if (charges <= 0)
+			return;
+
+		charges--;
 		UserPrefs.SavePowerButtonsStats();
 		Attack(animation, DamageAmount * Constants.SpecialAttackDamage);
 		SingletonForScripts<GameManager>.Instance.SpecialAttackButtons();

@@ -103,6 +103,9 @@ public class PackTests : GameTest
 		Assert.True(GameObject.Find("DenArea4").GetComponent<DenScript>().OwnDen);
 		Assert.Equal("River Den|True|0", UserPrefs.DenRecord["2"]);
 		Assert.Equal("River Den\nOwned? : YES", PanelText("DenStatsPanel").text);
+		GameObject.Find("DenStatsPanel").SetActive(false);
+		Press("DenStats");
+		Assert.NotNull(GameObject.Find("DenStatsPanel"));
 		Assert.False(Shown("Pee"));
 		Assert.True(Shown("Sleep"));
 
@@ -124,6 +127,7 @@ public class PackTests : GameTest
 		Press("Pee");
 		GameObject female = Spawn("WolfPrefabsRagdoll/WolfFemalePartner");
 		EngineHost.Enter(Player, female);
+		Assert.True(Shown("Mate"));
 		Press("Mate");
 		Assert.True(UserPrefs.hasCub);
 		Assert.NotNull(GameObject.Find("Cub(Clone)"));

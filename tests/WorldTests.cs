@@ -22,20 +22,23 @@ public class WorldTests : GameTest
 	public void Job08_Rules_PickupsPayXpCountQuestsAndShieldLasts20Seconds()
 	{
 		StartGame();
+		AudioSource sound = GameObject.FindWithTag("SoundManager").GetComponent<AudioSource>();
 		Enter("Skull");
 		Assert.Equal(100, UserPrefs.CurrentLevelXP);
 		Assert.Null(GameObject.Find("Skull"));
 		Assert.Equal(2, SingletonForScripts<QuestManager>.Instance.TaskObj[0].Number);
+		Assert.Empty(sound.played);
 		Enter("Ribcage");
 		Assert.Equal(125, UserPrefs.CurrentLevelXP);
 		Assert.True(Shown("Eat") && Shown("FoodStore"));
 		Leave("Ribcage");
 		Assert.False(Shown("Eat"));
 
+		UserPrefs.isSound = true;
 		Enter("PowerAttackPickup");
-		Assert.Equal(3, UserPrefs.PowerAttack);
-		UserPrefs.Load();
-		Assert.Equal(3, UserPrefs.PowerAttack);
+		Assert.Equal("PowerUp", sound.played[0].name);
+		Assert.Equal(3, PreviewLabs.PlayerPrefs.GetInt("PowerAttack", 0));
+		Assert.Equal(175, UserPrefs.CurrentLevelXP);
 		Assert.Equal("Power Attack Picked", PanelText("GetPoints(Clone)").text);
 		EngineHost.Run(1.1f);
 		Assert.Null(GameObject.Find("PowerAttackPickup"));
@@ -46,7 +49,7 @@ public class WorldTests : GameTest
 		Assert.Equal(0.23f, Collision.invincibleShield.material.color.a);
 		EngineHost.Run(20.1f);
 		Assert.False(Player.GetComponent<Controller>().isInvincibleShield);
-		Assert.Equal(1, UserPrefs.QuestCompleted);
+		Assert.Equal(2, UserPrefs.QuestCompleted);
 	}
 
 	[Fact]

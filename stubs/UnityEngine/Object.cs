@@ -196,13 +196,6 @@ namespace UnityEngine
 				child.gameObject.Collect(found);
 		}
 
-		public void SendMessage(string methodName, object value)
-		{
-			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour)
-					((MonoBehaviour)c).Call(methodName, value);
-		}
-
 		public static GameObject Find(string name)
 		{
 			foreach (GameObject go in EngineHost.objects)
