@@ -25,6 +25,7 @@ public abstract class GameTest : IDisposable
 	public void Dispose()
 	{
 		Assert.Empty(EngineHost.Errors);
+		EngineHost.Reset();
 		if (Directory.Exists(saves))
 			Directory.Delete(saves, true);
 	}
