@@ -32,27 +32,21 @@ public class GameManager : SingletonForScripts<GameManager>
 	}
 
 	/// <summary>
-	/// Each special attack's button is shown while it has charges; without any, its lock button,
-	/// which opens the buy popup, is shown instead.
+	/// Each special attack's lock button, which opens the buy popup, is shown while it has no
+	/// charges. The attack button stays: CurrentPower blanks its label at 0.
 	/// </summary>
 	public void SpecialAttackButtons()
 	{
-		ShowAttackOrLock("PowerAttack", UserPrefs.PowerAttack > 0);
-		ShowAttackOrLock("ElectricAttack", UserPrefs.ElectricAttack > 0);
+		ShowLock("PowerAttack", UserPrefs.PowerAttack > 0);
+		ShowLock("ElectricAttack", UserPrefs.ElectricAttack > 0);
 	}
 
-	void ShowAttackOrLock(string attack, bool hasCharges)
+	void ShowLock(string attack, bool hasCharges)
 	{
 		UIReferenceManager ui = SingletonForScripts<UIReferenceManager>.Instance;
 		if (hasCharges)
-		{
-			ui.ShowButton(attack);
 			ui.HideButton(attack + "Lock");
-		}
 		else
-		{
-			ui.HideButton(attack);
 			ui.ShowButton(attack + "Lock");
-		}
 	}
 }

@@ -177,7 +177,7 @@ public class PackTests : GameTest
 		Press("PowerAttack");
 		Press("PowerAttack");
 		Assert.Equal(0, UserPrefs.PowerAttack);
-		Assert.False(Shown("PowerAttack"));
+		Assert.True(Shown("PowerAttack"));
 		Assert.True(Shown("PowerAttackLock"));
 		Assert.True(Shown("ElectricAttack"));
 	}

@@ -8,7 +8,8 @@ public class ProgressTests : GameTest
 	public void Job11_BuyAnAttack_ThePopupWaitsForTheOpenOneThenSellsACharge()
 	{
 		StartGame();
-		UserPrefs.PowerAttack = 0;
+		Press("PowerAttack");
+		Press("PowerAttack");
 		Spawn("UI/Revive");
 		Hud.GetComponent<ControllerUi>().OnLockButtonPress("PowerAttackLock");
 		EngineHost.Run(1.1f);
@@ -22,7 +23,7 @@ public class ProgressTests : GameTest
 		EngineHost.Step();
 		Assert.Equal(0, UserPrefs.Gems);
 		Assert.Equal(1, UserPrefs.PowerAttack);
-		Assert.True(Shown("PowerAttack"));
+		Assert.False(Shown("PowerAttackLock"));
 		Assert.NotNull(GameObject.Find("Purchase Successfully(Clone)"));
 		Assert.Null(GameObject.Find("BuyPowerAttack(Clone)"));
 	}
@@ -124,13 +125,20 @@ public class ProgressTests : GameTest
 		Text electric = Hud.transform.Find("Buttons/ElectricAttack").GetComponentInChildren<Text>();
 		EngineHost.Step();
 		Assert.Equal("2", power.text);
-		UserPrefs.ElectricAttack = 0;
+		Press("PowerAttack");
+		Press("PowerAttack");
+		EngineHost.Run(0.1f);
+		Assert.Equal(string.Empty, power.text);
+		Assert.True(Shown("PowerAttack") && Shown("PowerAttackLock"));
+		Assert.False(Shown("ElectricAttackLock"));
+		Enter("ElectricAttackPickup");
 		EngineHost.Step();
-		Assert.Equal(string.Empty, electric.text);
-		SingletonForScripts<GameManager>.Instance.SpecialAttackButtons();
-		Assert.False(Shown("ElectricAttack"));
-		Assert.True(Shown("ElectricAttackLock"));
-		Assert.True(Shown("PowerAttack") && !Shown("PowerAttackLock"));
+		Assert.Equal("3", electric.text);
+		Enter("PowerAttackPickup");
+		EngineHost.Step();
+		Assert.Equal("1", power.text);
+		Assert.False(Shown("PowerAttackLock"));
+		Assert.Empty(EngineHost.Errors);
 	}
 
 	[Fact]
