@@ -85,6 +85,9 @@ public static class SceneBuilder
 
 	public static void Gameplay()
 	{
+		// Made first, so PlyerSaveData.Start loads the prefs and spawns the pack before the HUD's
+		// scripts start, as the project's script execution order has it.
+		GameObject level = Root("LevelManager", "LevelManager", typeof(QualitySetting), typeof(LevelManager), typeof(PlyerSaveData));
 		GameObject hud = Hud();
 
 		GameObject home = Den("StartPosition", "1", "Home Den", At(100, 200));
@@ -99,7 +102,6 @@ public static class SceneBuilder
 		wild.transform.SetParent(allAnimals.transform, false);
 		wild.SetActive(true);
 
-		GameObject level = Root("LevelManager", "LevelManager", typeof(QualitySetting), typeof(LevelManager), typeof(PlyerSaveData));
 		level.GetComponent<LevelManager>().DenStats = hud.transform.Find("DenStatsPanel").gameObject;
 		level.GetComponent<PlyerSaveData>().PlayerStartPosition = home.transform;
 		level.GetComponent<PlyerSaveData>().AllAnimals = allAnimals;

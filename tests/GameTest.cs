@@ -42,9 +42,10 @@ public abstract class GameTest : IDisposable
 
 	protected void StartGame() { SceneBuilder.StartGame(saves); }
 
-	/// <summary>The game quits and starts again from its saves.</summary>
+	/// <summary>The game quits, writing its prefs as on quit, and starts again from its saves.</summary>
 	protected void Restart()
 	{
+		PreviewLabs.PlayerPrefs.Flush();
 		ResetPrefs();
 		StartGame();
 	}

@@ -111,6 +111,8 @@ public class ProgressTests : GameTest
 		Assert.Equal(50, UserPrefs.CurrentLevelXP);
 		Assert.Equal("Lvl : 2", PanelText("Level").text);
 		Assert.Equal(50, PreviewLabs.PlayerPrefs.GetFloat("CurrentLevelXP", 0));
+		Restart();
+		Assert.Equal("Lvl : 2", PanelText("Level").text);
 
 		UserPrefs.CurrentLevel = Constants.LevelXP.Length - 1;
 		levels.IncreaseInXp(100000);
