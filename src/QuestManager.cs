@@ -87,6 +87,10 @@ public class QuestManager : SingletonForScripts<QuestManager>
 			Quest left = TaskObj.Find(q => q.Name == known[1]) ?? KillObjects.Find(q => q.Name == known[1]) ?? EatObj.Find(q => q.Name == known[1]);
 			UserPrefs.QuestData += known[1] + "=" + (left == null ? 0 : left.Number) + ",";
 		}
-		UserPrefs.SaveQuest();
+		// A finished quest saves everything, QuestCompleted with it.
+		if (quest.Number <= 0)
+			UserPrefs.Save();
+		else
+			UserPrefs.SaveQuest();
 	}
 }

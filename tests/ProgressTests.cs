@@ -81,9 +81,9 @@ public class ProgressTests : GameTest
 		Assert.Equal(150, UserPrefs.CurrentLevelXP);
 		Assert.Equal(1, UserPrefs.QuestCompleted);
 		Assert.Equal("InvincibleShield", quests.TaskObj[0].Name);
-		UserPrefs.Save();
 		Restart();
 		Assert.Equal("InvincibleShield", SingletonForScripts<QuestManager>.Instance.TaskObj[0].Name);
+		Assert.Equal(1, UserPrefs.QuestCompleted);
 	}
 
 	[Fact]
