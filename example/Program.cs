@@ -37,6 +37,12 @@ public static class Program
 			EngineHost.Enter(player, target);
 		else if (verb == "leave")
 			EngineHost.Exit(player, target);
+		else if (verb == "press" && (name == "Buy" || name == "Close") && OpenPopup() != null)
+		{
+			// The frame of the click, at whose end a closed popup is gone.
+			OpenPopup().GetComponent<PopUp>().OnButtonPress(name);
+			EngineHost.Step();
+		}
 		else if (verb == "press" && !hud.transform.Find("Buttons/" + name))
 			Console.WriteLine("There is no button " + name + ".");
 		else if (verb == "press" && !hud.transform.Find("Buttons/" + name).gameObject.activeSelf)
@@ -51,15 +57,25 @@ public static class Program
 			Console.WriteLine("Commands: wait SECONDS, enter NAME, leave NAME, press BUTTON");
 	}
 
+	// The popup opened last, on top of any others.
+	static GameObject OpenPopup()
+	{
+		return GameObject.FindGameObjectsWithTag("PopUp").LastOrDefault();
+	}
+
 	static void Status()
 	{
 		PlayerStatsSystem stats = GameObject.FindWithTag("Player").GetComponent<PlayerStatsSystem>();
 		GameObject hud = GameObject.FindWithTag("InGameHud");
 		string shown = string.Join(" ", hud.GetComponent<UIReferenceManager>().Buttons.Where(b => b.activeSelf).Select(b => b.name));
+		string partners = string.Join(" ", GameObject.FindGameObjectsWithTag("PlayerPartner").Select(p => p.name));
+		string pack = (partners.Length > 0 ? ", partners: " + partners : "") + (UnityEngine.Object.FindObjectOfType<Cub>() ? ", a cub" : "");
+		GameObject popup = OpenPopup();
 		Console.WriteLine(string.Format(CultureInfo.InvariantCulture,
-			"[{0:F2} s] level {1}, XP {2}, gems {3}, hunger {4:F2}, thirst {5:F2}, stamina {6:F2}, health {7:F2}, food stored {8}, HUD {9}, buttons: {10}",
+			"[{0:F2} s] level {1}, XP {2}, gems {3}, hunger {4:F2}, thirst {5:F2}, stamina {6:F2}, health {7:F2}, food stored {8}, HUD {9}, buttons: {10}{11}{12}",
 			Time.time, UserPrefs.CurrentLevel + 1, UserPrefs.CurrentLevelXP, UserPrefs.Gems, stats.CurrentHunger, stats.CurrentThirst,
 			stats.CurrentSpeedStamina, stats.PlayerStatsHandler.CurrentHealth, UserPrefs.foodStorage,
-			hud.GetComponent<CanvasGroup>().alpha > 0 ? "shown" : "hidden", shown));
+			hud.GetComponent<CanvasGroup>().alpha > 0 ? "shown" : "hidden", shown,
+			pack, popup != null ? ", popup: " + popup.name.Replace("(Clone)", "") : ""));
 	}
 }

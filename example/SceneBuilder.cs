@@ -93,14 +93,11 @@ public static class SceneBuilder
 		GameObject home = Den("StartPosition", "1", "Home Den", At(100, 200));
 		Den("DenArea4", "2", "River Den", At(300, 450));
 
-		// Woken by PlyerSaveData.Start. The wild T-Rex is an enemy until it joins the pack.
+		// Woken by PlyerSaveData.Start. The wild T-Rexes are enemies until they join the pack.
 		GameObject allAnimals = Inactive("AllAnimals", "Untagged");
 		Enemy("Raptor", allAnimals);
-		GameObject wild = Rex("Wild T-Rex", "JoinClan", false);
-		wild.GetComponent<Controller>().IsEnemy = true;
-		wild.GetComponent<PlayerStatsSystem>().enabled = false;
-		wild.transform.SetParent(allAnimals.transform, false);
-		wild.SetActive(true);
+		Wild("Wild T-Rex", false, allAnimals);
+		Wild("Wild Female T-Rex", true, allAnimals);
 
 		level.GetComponent<LevelManager>().DenStats = hud.transform.Find("DenStatsPanel").gameObject;
 		level.GetComponent<PlyerSaveData>().PlayerStartPosition = home.transform;
@@ -150,6 +147,16 @@ public static class SceneBuilder
 		enemy.GetComponent<Player>().Health = 30;
 		enemy.GetComponent<Player>().damge = 5;
 		enemy.GetComponent<Player>().speed = 4;
+	}
+
+	static void Wild(string name, bool isFemale, GameObject parent)
+	{
+		GameObject wild = Rex(name, "JoinClan", false);
+		wild.GetComponent<Controller>().IsEnemy = true;
+		wild.GetComponent<Controller>().isFemale = isFemale;
+		wild.GetComponent<PlayerStatsSystem>().enabled = false;
+		wild.transform.SetParent(parent.transform, false);
+		wild.SetActive(true);
 	}
 
 	static GameObject Hud()
