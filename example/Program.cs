@@ -28,6 +28,7 @@ public static class Program
 		GameObject player = GameObject.FindWithTag("Player");
 		GameObject hud = GameObject.FindWithTag("InGameHud");
 		GameObject target = GameObject.Find(name);
+		GameObject popup = OpenPopup();
 		float seconds;
 		if (verb == "wait" && float.TryParse(name, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
 			EngineHost.Run(seconds);
@@ -37,10 +38,10 @@ public static class Program
 			EngineHost.Enter(player, target);
 		else if (verb == "leave")
 			EngineHost.Exit(player, target);
-		else if (verb == "press" && (name == "Buy" || name == "Close") && OpenPopup() != null)
+		else if (verb == "press" && (name == "Buy" || name == "Close") && popup != null)
 		{
 			// The frame of the click, at whose end a closed popup is gone.
-			OpenPopup().GetComponent<PopUp>().OnButtonPress(name);
+			popup.GetComponent<PopUp>().OnButtonPress(name);
 			EngineHost.Step();
 		}
 		else if (verb == "press" && !hud.transform.Find("Buttons/" + name))
