@@ -56,13 +56,14 @@ public class GrabObject : MonoBehaviour {
 		// ground.
 		PlayerObject.transform.localPosition = new Vector3(transform.localPosition.x,transform.localPosition.y - 0.4f,transform.localPosition.z);
 		
-		// Only objects whose name contains "Cub" get their AI, collider and kinematic state back;
-		// other carried bodies stay limp.
+		// Only objects whose name contains "Cub" get their animator, AI, collider and kinematic
+		// state back; other carried bodies stay limp.
 		if(gameObject.name.Contains("Cub")){
 			
 			if(PlayerObject.GetComponent<Charactor>()){
 				PlayerObject.GetComponent<Charactor>().enabled = true;
 			}
+				PlayerObject.GetComponent<Animator>().enabled = true;
 				PlayerObject.GetComponent<BehaviorDesigner.Runtime.BehaviorTree>().enabled = true;
 				PlayerObject.GetComponent<Rigidbody>().isKinematic = true;
 				PlayerObject.GetComponent<Rigidbody>().useGravity = true;

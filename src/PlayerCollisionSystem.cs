@@ -156,8 +156,8 @@ public class PlayerCollisionSystem : MonoBehaviour {
 			
 			_controller.isInvincibleShield = true;
 			invincibleShield.material.color = new Color(invincibleShield.material.color.r,invincibleShield.material.color.g,invincibleShield.material.color.b,0.23f);
-			// The shield lasts 20 seconds; a second pickup inside that time schedules another
-			// disable without cancelling the first.
+			// The shield lasts 20 seconds from the last pickup.
+			CancelInvoke("DisableInvincibleShield");
 			Invoke("DisableInvincibleShield",20f);
 			
 			SingletonForScripts<QuestManager>.Instance.TaskQuestCheck("InvincibleShield");
@@ -389,7 +389,7 @@ public class PlayerCollisionSystem : MonoBehaviour {
 			}
 			else
 			{
-				waterEffect.transform.GetChild(0).gameObject.SetActive(false);
+				waterEffect.transform.GetChild(0).gameObject.SetActive(true);
 			}
 
 		}

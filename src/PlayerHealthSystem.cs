@@ -75,6 +75,7 @@ public class PlayerHealthSystem : MonoBehaviour {
 		else
 		{
 			DeathTimerText.text = string.Empty;
+			currentDeathTimerTime = 0;
 				Update_IncreaseHelath();
 		}
 		SetSystem();
@@ -93,8 +94,9 @@ public class PlayerHealthSystem : MonoBehaviour {
 			                                                                                    ,CurrentThirst,MaxThirst);
 		}
 		
-		// Forces the top health bar empty below 1 so a fractional remainder doesn't show a sliver.
-		if(CurrentHealth < 1 )
+		// Forces the player's top health bar empty below 1 so a fractional remainder doesn't show a
+		// sliver.
+		if(CurrentHealth < 1 && StatsOf.tag == "Player" && !pride)
 		{
 			transform.parent.parent.GetComponentInChildren<PlayerSelectionSystem>().Health.fillAmount = 0;
 		}
@@ -187,8 +189,9 @@ public class PlayerHealthSystem : MonoBehaviour {
 
 	public void Start_DeathTimer()
 	{
-		// The start time is taken only once per death so the countdown isn't reset every frame.
-		if(!deathTimerStarted)
+		// The start time is taken only once per death so the countdown isn't reset every frame,
+		// nor started again once it has run out.
+		if(!deathTimerStarted && currentDeathTimerTime < 14)
 		{
 			deathTimmerStart = Time.time;
 			deathTimerStarted = true;

@@ -113,7 +113,8 @@ public class PlayerStatsSystem : MonoBehaviour
     }
     private void FixedUpdate()
     {
-		if (!isCub) {
+		// Enemies have no HUD entry and no timers, so only the pack's grown members run here.
+		if (!isCub && !controller.IsEnemy) {
             Update_descreaseThirst();
             Update_descreaseHunger();
 
@@ -423,7 +424,7 @@ public class PlayerStatsSystem : MonoBehaviour
         // the stat setters would fail later.
         if (GameObject.FindWithTag("InGameHud").transform.FindChild("PlayerStatsArea"))
         {
-            tempObj = new GameObject();
+            tempObj = null;
             if (!isCub)
             {
                 tempObj = Instantiate(Resources.Load("UIPrefabs/Player1")) as GameObject;

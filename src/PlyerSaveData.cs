@@ -33,7 +33,7 @@ public class PlyerSaveData : MonoBehaviour {
             
             
             ID = Name + Random.Range(1, 15);
-            tempClass.DataKey = ID;
+            temp.GetComponent<Controller>().DataKey = ID;
             // The record format is ID|Name|Gender|Position|Color. LoadRecord reads field 0 as the
             // key and field 2 as the gender.
             RecordString = ID + "|" + Name + "|M|" + PlayerStartPosition.position + "|" + temp.transform.FindChild("TRex_HP").GetComponentInChildren<SkinnedMeshRenderer>().material.color.ToHexStringRGB();
@@ -89,7 +89,7 @@ public class PlyerSaveData : MonoBehaviour {
     }
 
     /// <summary>
-    /// Records are keyed "1".."n". An entry whose first field contains ID is overwritten in place;
+    /// Records are keyed "1".."n". An entry whose first field is ID is overwritten in place;
     /// otherwise a new key count+1 is added.
     /// </summary>
     public void SaveUnit(string ID,string Name,string Gender,Vector3 StartPosition,string tintColor)
@@ -103,7 +103,7 @@ public class PlyerSaveData : MonoBehaviour {
         {
             if (PlayerRecord["" + (i + 1)] != null)
             {
-                if (PlayerRecord["" + (i + 1)].ToString().Split('|')[0].Contains(ID))
+                if (PlayerRecord["" + (i + 1)].ToString().Split('|')[0] == ID)
                 {
                     Debug.Log("This id is there : " + ID);
                     PlayerRecord["" + (i + 1)] = RecordString;

@@ -133,6 +133,9 @@ public class PackTests : GameTest
 		Assert.NotNull(GameObject.Find("Cub(Clone)"));
 
 		Controller wild = GameObject.Find("Wild T-Rex").GetComponent<Controller>();
+		wild.GetComponent<PlayerStatsSystem>().enabled = true;
+		EngineHost.Step();
+		Assert.False(wild.IsDeath);
 		Enter("Wild T-Rex");
 		Press("JoinClan");
 		Assert.Equal("PlayerPartner", wild.tag);

@@ -116,12 +116,17 @@ public class SaveTests : GameTest
 	{
 		StartGame();
 		Controller partner = Spawn("TRexNPCPrefabs/T-RexPartner").GetComponent<Controller>();
-		partner.Data = "Ash5|Ash|F|(1.0, 0.0, 2.0)|FF0000";
+		partner.Data = "Ash12|Ash|F|(1.0, 0.0, 2.0)|FF0000";
 		partner.SetData();
 		Assert.Equal("Ash", partner.name);
 		partner.SaveData();
 		Assert.Equal(partner.Data, UserPrefs.PlayerRecord["2"]);
+		Controller other = Spawn("TRexNPCPrefabs/T-RexPartner").GetComponent<Controller>();
+		other.Data = "Ash1|Ash|F|(1.0, 0.0, 2.0)|FF0000";
+		other.SetData();
+		other.SaveData();
 		Restart();
 		Assert.Equal(partner.Data, UserPrefs.PlayerRecord["2"]);
+		Assert.Equal(other.Data, UserPrefs.PlayerRecord["3"]);
 	}
 }

@@ -42,6 +42,7 @@ public class SurvivalTests : GameTest
 		Assert.Equal("Untagged", partner.tag);
 		Assert.False(partner.GetComponent<NavMeshAgent>().enabled);
 		Assert.Equal(0, partner.GetComponent<PlayerStatsSystem>().PlayerStatsHandler.CurrentHealth);
+		Assert.Equal(1, GameObject.Find("TopStats").GetComponent<PlayerSelectionSystem>().Health.fillAmount);
 		Assert.Null(GameObject.Find("Revive(Clone)"));
 	}
 

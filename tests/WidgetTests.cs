@@ -102,6 +102,7 @@ public class WidgetTests : GameTest
 		carry.UnJoinObject();
 		Assert.Null(carry.PelvisisJoint.connectedBody);
 		Assert.True(body.GetComponent<BehaviorTree>().enabled && body.GetComponent<Rigidbody>().isKinematic);
+		Assert.True(body.GetComponent<Animator>().enabled);
 		Assert.False(carry.PelvisisObject.activeSelf || Collision.isSneak);
 	}
 

@@ -291,6 +291,11 @@ namespace UnityEngine
 		{
 			EngineHost.invokes.Add(new Tuple<MonoBehaviour, string, float>(this, methodName, Time.time + time));
 		}
+
+		public void CancelInvoke(string methodName)
+		{
+			EngineHost.invokes.RemoveAll(invoke => invoke.Item1 == this && invoke.Item2 == methodName);
+		}
 	}
 
 	public class Coroutine
