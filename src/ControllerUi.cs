@@ -8,12 +8,12 @@ public class ControllerUi : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-        this.ActivePlayerGameObject = GameObject.FindWithTag("Player") as GameObject;
+        this.ActivePlayerGameObject = GameObject.FindWithTag("Player");
     }
 
     public void setActivePlayer()
     {
-       this.ActivePlayerGameObject=GameObject.FindWithTag("Player") as GameObject;
+       this.ActivePlayerGameObject=GameObject.FindWithTag("Player");
     }
 
 

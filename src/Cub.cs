@@ -25,7 +25,7 @@ public class Cub : MonoBehaviour
                 AreaList.Value.Add(R.gameObject);
             }
 
-            transform.GetComponent<BehaviorTree>().SetVariable("WalkArea", (SharedVariable)AreaList);
+            transform.GetComponent<BehaviorTree>().SetVariable("WalkArea", AreaList);
         }
     }
 

@@ -81,32 +81,32 @@ public class PlayerStatsSystem : MonoBehaviour
     /// </summary>
     public void GameplayStart()
     {
-        if (!(bool)playerSelectionSystem)
+        if (!playerSelectionSystem)
         {
             playerSelectionSystem = GameObject.Find("TopStats").GetComponent<PlayerSelectionSystem>();
 
         }
-        if (!(bool)topStatsHungerAnimator)
+        if (!topStatsHungerAnimator)
         {
             topStatsHungerAnimator = playerSelectionSystem.Hunger.transform.parent.GetComponent<Animator>();
         }
-        if (!(bool)topStatsHungerCanvasGroup)
+        if (!topStatsHungerCanvasGroup)
         {
             topStatsHungerCanvasGroup = playerSelectionSystem.Hunger.transform.parent.GetComponent<CanvasGroup>();
         }
-        if (!(bool)topStatsThirstAnimator)
+        if (!topStatsThirstAnimator)
         {
             topStatsThirstAnimator = playerSelectionSystem.Thirst.transform.parent.GetComponent<Animator>();
         }
-        if (!(bool)topStatsThirstCanvasGroup)
+        if (!topStatsThirstCanvasGroup)
         {
             topStatsThirstCanvasGroup = playerSelectionSystem.Thirst.transform.parent.GetComponent<CanvasGroup>();
         }
-        if (!(bool)topStatsSpeedAnimator)
+        if (!topStatsSpeedAnimator)
         {
             topStatsSpeedAnimator = playerSelectionSystem.Speed.transform.parent.GetComponent<Animator>();
         }
-        if (!(bool)topStatsSpeedCanvasGroup)
+        if (!topStatsSpeedCanvasGroup)
         {
             topStatsSpeedCanvasGroup = playerSelectionSystem.Speed.transform.parent.GetComponent<CanvasGroup>();
         }

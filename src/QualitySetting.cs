@@ -79,7 +79,7 @@ public class QualitySetting : SingletonForScripts<QualitySetting>
 	{
 		// Low, Medium and High map to quality indices 0, 3 and 5 in the project's quality list.
 		// The true argument also applies settings that are costly to change.
-		if((int)GameQuality == 0)
+		if(GameQuality == Quality.Low)
         {
 			QualitySettings.SetQualityLevel(0,true); // low
         }
