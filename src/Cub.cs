@@ -41,9 +41,9 @@ public class Cub : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.tag == "Area" && other.gameObject.gameObject.name.Contains("Cub"))
+        if (other.gameObject.tag == "Area" && other.gameObject.name.Contains("Cub"))
         {
-            WalkAreaName = other.gameObject.gameObject.name;
+            WalkAreaName = other.gameObject.name;
 
             Start();
         }

@@ -15,9 +15,6 @@ public class DenScript : MonoBehaviour
 
     public Hashtable DenRecord = new Hashtable();
 
-    GameObject temp;
-    int count;
-
     // Use this for initialization
     public void Call_At_Start()
     {
@@ -72,12 +69,12 @@ public class DenScript : MonoBehaviour
 
         if (OwnDen == true)
         {
-            GameObject.FindWithTag("LevelManager").GetComponent<LevelManager>().DenStats.GetComponentInChildren<Text>().text = string.Empty + "" + DenName + "" + "\n" + "Owned? : " + "YES";
+            GameObject.FindWithTag("LevelManager").GetComponent<LevelManager>().DenStats.GetComponentInChildren<Text>().text = DenName + "\n" + "Owned? : " + "YES";
         }
 
         else if (OwnDen == false)
         {
-            GameObject.FindWithTag("LevelManager").GetComponent<LevelManager>().DenStats.GetComponentInChildren<Text>().text = string.Empty + "" + DenName + "" + "\n" + "Owned? : " + "NO";
+            GameObject.FindWithTag("LevelManager").GetComponent<LevelManager>().DenStats.GetComponentInChildren<Text>().text = DenName + "\n" + "Owned? : " + "NO";
         }
     }
 

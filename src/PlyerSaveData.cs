@@ -12,7 +12,7 @@ public class PlyerSaveData : MonoBehaviour {
     public GameObject AllAnimals;
 
     GameObject temp;
-    Controller tempClass = new Controller();
+    Controller tempClass;
     int count = 0;
     string Name;
     string ID;
@@ -145,10 +145,6 @@ public class PlyerSaveData : MonoBehaviour {
     public void LoadRecord()
     {
         UserPrefs.Load();
-
-        PlayerRecord = new Hashtable();
-
-
 
         PlayerRecord = UserPrefs.PlayerRecord;
 

@@ -182,7 +182,7 @@ public class UserPrefs : MonoBehaviour
 	static void ConvertBackToHashTabel() // use only in loading
 	{
 		
-		string[] Tokens = temp.Split("_"[0]);
+		string[] Tokens = temp.Split('_');
 		foreach(string s in Tokens)
 		{
 			if(s!=string.Empty)
