@@ -87,78 +87,78 @@ public class LevelMap : MonoBehaviour {
 
         // Names must match exactly and case-sensitively, as with "CROCODILEArea". An area whose
         // name is not listed leaves its field as set in the inspector.
-        GameObject[] foundObjects01 = GameObject.FindGameObjectsWithTag("Area");
+        GameObject[] areaObjects = GameObject.FindGameObjectsWithTag("Area");
 
-        foreach (GameObject t in foundObjects01)
+        foreach (GameObject area in areaObjects)
         {            
-            switch (t.name)
+            switch (area.name)
             {
                 case "StagArea":
-                    StagArea = t.transform;
+                    StagArea = area.transform;
                     break;
                 case "EagleArea":
-                    EagleArea = t.transform;
+                    EagleArea = area.transform;
                     break;
                 case "CompArea":
-                    CompArea = t.transform;
+                    CompArea = area.transform;
                     break;
                 case "DimeArea":
-                    DimeArea = t.transform;
+                    DimeArea = area.transform;
                     break;
                 case "DiloArea":
-                    DiloArea = t.transform;
+                    DiloArea = area.transform;
                     break;
                 case "OviArea":
-                    OviArea = t.transform;
+                    OviArea = area.transform;
                     break;
                 case "ElephantArea":
-                    ElephantArea = t.transform;
+                    ElephantArea = area.transform;
                     break;
                 case "CROCODILEArea":
-                    CrocoDileArea = t.transform;
+                    CrocoDileArea = area.transform;
                     break;
                 case "PachyArea":
-                    PachyArea = t.transform;
+                    PachyArea = area.transform;
                     break;
                 case "LeopardArea":
-                    LeopardArea = t.transform;
+                    LeopardArea = area.transform;
                     break;
                 case "SpinosaurusArea":
-                    SpinosaurusArea = t.transform;
+                    SpinosaurusArea = area.transform;
                     break;
                 case "TriceptorArea":
-                    TriceptorArea = t.transform;
+                    TriceptorArea = area.transform;
                     break;
                 case "SeagullArea":
-                    SeagullArea = t.transform;
+                    SeagullArea = area.transform;
                     break;
                 // BoarArea is filled from the object named PolarBearArea.
                 case "PolarBearArea":
-                    BoarArea = t.transform;
+                    BoarArea = area.transform;
                     break;
                 case "RapArea":
-                    RapArea= t.transform;
+                    RapArea= area.transform;
                     break;
                 case "T-RexArea":
-                    TRexArea = t.transform;
+                    TRexArea = area.transform;
                     break;
             }
         }
 
         // Among objects tagged DenArea, only StartPosition and DenArea4 are placed on the map, as
         // Home1 and Home3.
-        GameObject[] foundObjects02 = GameObject.FindGameObjectsWithTag("DenArea");
+        GameObject[] denAreaObjects = GameObject.FindGameObjectsWithTag("DenArea");
 
-        foreach (GameObject t2 in foundObjects02)
+        foreach (GameObject denArea in denAreaObjects)
         {
-            switch (t2.name)
+            switch (denArea.name)
             {
                 case "StartPosition":
-                    Home1 = t2.transform;
+                    Home1 = denArea.transform;
                     break;
 
                 case "DenArea4":
-                    Home3 = t2.transform;
+                    Home3 = denArea.transform;
                     break;
             }
         }
