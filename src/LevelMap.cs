@@ -209,7 +209,7 @@ public class LevelMap : MonoBehaviour {
         // The arrow child turns by minus the yaw, because UI z rotation runs counterclockwise
         // while yaw runs clockwise seen from above. A yaw of 90 gives -90, pointing right. The
         // icon itself stays unrotated so only the arrow turns.
-        PlayerBlip.localEulerAngles = new Vector3(0f, 0f, 0f);
+        PlayerBlip.localEulerAngles = Vector3.zero;
 
         //play stag icon
         xPosition = StagArea.position.x - TerrainObject.position.x;
@@ -225,7 +225,7 @@ public class LevelMap : MonoBehaviour {
 
         // Area and home icons have their rotation reset every frame so they stay upright on the
         // map.
-        stagBlip.localEulerAngles = new Vector3(0f, 0f, 0f);
+        stagBlip.localEulerAngles = Vector3.zero;
 
 
         //EagleArea
@@ -238,7 +238,7 @@ public class LevelMap : MonoBehaviour {
             (yPosition / terrainHeight) * Map.rect.height,
             0f);
 
-        eagleBlip.localEulerAngles = new Vector3(0f, 0f, 0f);
+        eagleBlip.localEulerAngles = Vector3.zero;
 
         //CompArea
         xPosition = CompArea.position.x - TerrainObject.position.x;
@@ -250,7 +250,7 @@ public class LevelMap : MonoBehaviour {
             (yPosition / terrainHeight) * Map.rect.height,
             0f);
 
-        CompBlip.localEulerAngles = new Vector3(0f, 0f, 0f);
+        CompBlip.localEulerAngles = Vector3.zero;
 
 
         //DimeArea
@@ -263,7 +263,7 @@ public class LevelMap : MonoBehaviour {
             (yPosition / terrainHeight) * Map.rect.height,
             0f);
 
-        DimeBlip.localEulerAngles = new Vector3(0f, 0f, 0f);
+        DimeBlip.localEulerAngles = Vector3.zero;
 
         //DiloArea
         xPosition = DiloArea.position.x - TerrainObject.position.x;
@@ -275,7 +275,7 @@ public class LevelMap : MonoBehaviour {
             (yPosition / terrainHeight) * Map.rect.height,
             0f);
 
-        DiloBlip.localEulerAngles = new Vector3(0f, 0f, 0f);
+        DiloBlip.localEulerAngles = Vector3.zero;
 
         //OviArea
         xPosition = OviArea.position.x - TerrainObject.position.x;
@@ -287,7 +287,7 @@ public class LevelMap : MonoBehaviour {
             (yPosition / terrainHeight) * Map.rect.height,
             0f);
 
-        OviBlip.localEulerAngles = new Vector3(0f, 0f, 0f);
+        OviBlip.localEulerAngles = Vector3.zero;
 
 
         //ElephantArea
@@ -300,7 +300,7 @@ public class LevelMap : MonoBehaviour {
             (yPosition / terrainHeight) * Map.rect.height,
             0f);
 
-        ElephantBlip.localEulerAngles = new Vector3(0f, 0f, 0f);
+        ElephantBlip.localEulerAngles = Vector3.zero;
 
         //CrocoDileArea
         xPosition = CrocoDileArea.position.x - TerrainObject.position.x;
@@ -312,7 +312,7 @@ public class LevelMap : MonoBehaviour {
             (yPosition / terrainHeight) * Map.rect.height,
             0f);
 
-        CrocoDileBlip.localEulerAngles = new Vector3(0f, 0f, 0f);
+        CrocoDileBlip.localEulerAngles = Vector3.zero;
 
         //BoarMap
 
@@ -325,7 +325,7 @@ public class LevelMap : MonoBehaviour {
             (yPosition / terrainHeight) * Map.rect.height,
             0f);
 
-        PatchyBlip.localEulerAngles = new Vector3(0f, 0f, 0f);
+        PatchyBlip.localEulerAngles = Vector3.zero;
 
         xPosition = LeopardArea.position.x - TerrainObject.position.x;
         yPosition = LeopardArea.position.z - TerrainObject.position.z;
@@ -336,7 +336,7 @@ public class LevelMap : MonoBehaviour {
             (yPosition / terrainHeight) * Map.rect.height,
             0f);
 
-        LeopardBlip.localEulerAngles = new Vector3(0f, 0f, 0f);
+        LeopardBlip.localEulerAngles = Vector3.zero;
 
         xPosition = RapArea.position.x - TerrainObject.position.x;
         yPosition = RapArea.position.z - TerrainObject.position.z;
@@ -347,7 +347,7 @@ public class LevelMap : MonoBehaviour {
             (yPosition / terrainHeight) * Map.rect.height,
             0f);
 
-        RapBlip.localEulerAngles = new Vector3(0f, 0f, 0f);
+        RapBlip.localEulerAngles = Vector3.zero;
 
         //Dino
 
@@ -360,7 +360,7 @@ public class LevelMap : MonoBehaviour {
             (yPosition / terrainHeight) * Map.rect.height,
             0f);
 
-        SpinosaurusBlip.localEulerAngles = new Vector3(0f, 0f, 0f);
+        SpinosaurusBlip.localEulerAngles = Vector3.zero;
 
         xPosition = SeagullArea.position.x - TerrainObject.position.x;
         yPosition = SeagullArea.position.z - TerrainObject.position.z;
@@ -371,7 +371,7 @@ public class LevelMap : MonoBehaviour {
             (yPosition / terrainHeight) * Map.rect.height,
             0f);
 
-        SeagullBlip.localEulerAngles = new Vector3(0f, 0f, 0f);
+        SeagullBlip.localEulerAngles = Vector3.zero;
 
         xPosition = TriceptorArea.position.x - TerrainObject.position.x;
         yPosition = TriceptorArea.position.z - TerrainObject.position.z;
@@ -382,7 +382,7 @@ public class LevelMap : MonoBehaviour {
             (yPosition / terrainHeight) * Map.rect.height,
             0f);
 
-        TriceptorBlip.localEulerAngles = new Vector3(0f, 0f, 0f);
+        TriceptorBlip.localEulerAngles = Vector3.zero;
 
 
 
@@ -395,7 +395,7 @@ public class LevelMap : MonoBehaviour {
             (yPosition / terrainHeight) * Map.rect.height,
             0f);
 
-        BoarBlip.localEulerAngles = new Vector3(0f, 0f, 0f);
+        BoarBlip.localEulerAngles = Vector3.zero;
 
         //HomeMap
         xPosition = Home1.position.x - TerrainObject.position.x;
@@ -407,7 +407,7 @@ public class LevelMap : MonoBehaviour {
             (yPosition / terrainHeight) * Map.rect.height,
             0f);
 
-        homeBlip1.localEulerAngles = new Vector3(0f, 0f, 0f);
+        homeBlip1.localEulerAngles = Vector3.zero;
 
         //TRex
         xPosition = TRexArea.position.x - TerrainObject.position.x;
@@ -419,7 +419,7 @@ public class LevelMap : MonoBehaviour {
             (yPosition / terrainHeight) * Map.rect.height,
             0f);
 
-        TRexBlip.localEulerAngles = new Vector3(0f, 0f, 0f);
+        TRexBlip.localEulerAngles = Vector3.zero;
 
         //HomeMap
         xPosition = Home3.position.x - TerrainObject.position.x;
@@ -431,7 +431,7 @@ public class LevelMap : MonoBehaviour {
             (yPosition / terrainHeight) * Map.rect.height,
             0f);
 
-        homeBlip3.localEulerAngles = new Vector3(0f, 0f, 0f);
+        homeBlip3.localEulerAngles = Vector3.zero;
 
         //set the map position scroll bar based on player position
         if (!setPlayer)

@@ -436,7 +436,7 @@ public class PlayerStatsSystem : MonoBehaviour
 
 
             tempObj.transform.SetParent(GameObject.FindWithTag("InGameHud").transform.FindChild("PlayerStatsArea").transform);
-            tempObj.transform.localScale = new Vector3(1, 1, 1);
+            tempObj.transform.localScale = Vector3.one;
             // Cubs get an entry with no PlayerHealthSystem link.
             if (!isCub)
             {

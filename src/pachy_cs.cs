@@ -155,7 +155,7 @@ public class pachy_cs: MonoBehaviour {
 		   anim.GetCurrentAnimatorStateInfo(0).IsName("Pachy|WalkGrowl") || 
 		   anim.GetNextAnimatorStateInfo(0).IsName("Pachy|WalkGrowl")){
 			if(!anim.GetNextAnimatorStateInfo(0).IsName("Pachy|StandA")){
-				transform.rotation *= Quaternion.AngleAxis(ang, new Vector3(0,1,0));
+				transform.rotation *= Quaternion.AngleAxis(ang, Vector3.up);
 			}
 			// Forward walk speed settles around 0.2 by 1 per second. Distance per frame is
 			// velZ*scale*anim.speed, e.g. 0.2*0.25*1 = 0.05 units.
@@ -207,12 +207,12 @@ public class pachy_cs: MonoBehaviour {
 			// A small fixed speed is set so the velZ != 0 test in input handling still lets A and
 			// D steer during a strafe.
 			velZ = 0.01f;
-			transform.rotation *= Quaternion.AngleAxis(ang, new Vector3(0,1,0));
+			transform.rotation *= Quaternion.AngleAxis(ang, Vector3.up);
 			transform.Translate(-velZ*scale*anim.speed, 0, 0);
 		}else if(anim.GetNextAnimatorStateInfo(0).IsName("Pachy|Strafe-") ||
 		anim.GetCurrentAnimatorStateInfo(0).IsName("Pachy|Strafe-")){
 			velZ = 0.01f;
-			transform.rotation *= Quaternion.AngleAxis(ang, new Vector3(0,1,0));
+			transform.rotation *= Quaternion.AngleAxis(ang, Vector3.up);
 			transform.Translate(velZ*scale*anim.speed, 0, 0);
 		}else if(anim.GetNextAnimatorStateInfo(0).IsName("Pachy|Run") || 
 		         anim.GetCurrentAnimatorStateInfo(0).IsName("Pachy|Run") || 
@@ -220,7 +220,7 @@ public class pachy_cs: MonoBehaviour {
 		         anim.GetNextAnimatorStateInfo(0).IsName("Pachy|RunAttack") || 
 		         anim.GetNextAnimatorStateInfo(0).IsName("Pachy|RunGrowl") || 
 		         anim.GetCurrentAnimatorStateInfo(0).IsName("Pachy|RunGrowl")){
-			transform.rotation *= Quaternion.AngleAxis(ang, new Vector3(0,1,0));
+			transform.rotation *= Quaternion.AngleAxis(ang, Vector3.up);
 			if(anim.GetCurrentAnimatorStateInfo(0).IsName("Pachy|RunAttack")){
 				// After 40% of RunAttack, the 2.25 braking runs alongside the 2 acceleration
 				// below, a net loss of 0.25 per second while under 0.5.
