@@ -7,7 +7,7 @@ using Xunit;
 public class PackTests : GameTest
 {
 	[Fact]
-	public void Job06_SwitchTheControlledAnimal_TheChosenMemberLeadsAndItsRowGoesFirst()
+	public void SwitchTheControlledAnimal_TheChosenMemberLeadsAndItsRowGoesFirst()
 	{
 		StartGame();
 		GameObject leader = Player;
@@ -28,7 +28,7 @@ public class PackTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_Rules_ADeadMemberCannotBeChosen()
+	public void SwitchTheControlledAnimal_ADeadMemberCannotBeChosen()
 	{
 		StartGame();
 		GameObject partner = Spawn("TRexNPCPrefabs/T-RexPartner");
@@ -38,7 +38,7 @@ public class PackTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_ManageAPackMember_RenameRecolourAndRemove()
+	public void ManageAPackMember_RenameRecolourAndRemove()
 	{
 		StartGame();
 		GameObject partner = Spawn("TRexNPCPrefabs/T-RexPartner");
@@ -63,7 +63,7 @@ public class PackTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_PressAnActionButton_DrinkInWaterRaisesThirst()
+	public void PressAnActionButton_DrinkInWaterRaisesThirst()
 	{
 		StartGame();
 		Stats.setCurrentStatusForStats(9, 9, 4);
@@ -76,7 +76,7 @@ public class PackTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_Rules_EatAndStoreFood()
+	public void PressAnActionButton_EatAndStoreFood()
 	{
 		StartGame();
 		Stats.setCurrentStatusForStats(9, 4, 9);
@@ -92,7 +92,7 @@ public class PackTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_Rules_PeeClaimsTheDenAndSleepRestsAndSavesThePack()
+	public void PressAnActionButton_PeeClaimsTheDenAndSleepRestsAndSavesThePack()
 	{
 		StartGame();
 		Press("Pee");
@@ -119,7 +119,7 @@ public class PackTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_Rules_MateMakesACubAndJoinClanMakesAPartner()
+	public void PressAnActionButton_MateMakesACubAndJoinClanMakesAPartner()
 	{
 		UserPrefs.CurrentLevel = 1;
 		StartGame();
@@ -147,7 +147,7 @@ public class PackTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_Rules_SprintSpendsStaminaUntilNoneIsLeftAndRestGivesItBack()
+	public void PressAnActionButton_SprintSpendsStaminaUntilNoneIsLeftAndRestGivesItBack()
 	{
 		StartGame();
 		Press("Sneak");
@@ -164,7 +164,7 @@ public class PackTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_Rules_FeedSpendsStoredFoodAndSpecialAttacksSpendCharges()
+	public void PressAnActionButton_FeedSpendsStoredFoodAndSpecialAttacksSpendCharges()
 	{
 		StartGame();
 		Press("Feed");
@@ -186,7 +186,7 @@ public class PackTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_Attack_TheEnemyInRangeLosesHealthAndDiesAtZero()
+	public void Attack_TheEnemyInRangeLosesHealthAndDiesAtZero()
 	{
 		StartGame();
 		GameObject raptor = GameObject.Find("Raptor");
@@ -206,7 +206,7 @@ public class PackTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_Rules_NoTargetOutOfRangeAndASpecialAttackHitsHarder()
+	public void Attack_NoTargetOutOfRangeAndASpecialAttackHitsHarder()
 	{
 		StartGame();
 		GameObject raptor = GameObject.Find("Raptor");

@@ -5,7 +5,7 @@ using Xunit;
 public class ProgressTests : GameTest
 {
 	[Fact]
-	public void Job11_BuyAnAttack_ThePopupWaitsForTheOpenOneThenSellsACharge()
+	public void BuyAnAttack_ThePopupWaitsForTheOpenOneThenSellsACharge()
 	{
 		StartGame();
 		Press("PowerAttack");
@@ -29,7 +29,7 @@ public class ProgressTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_Rules_TooFewGemsBuyNothingAndElectricOpensBuy()
+	public void BuyAnAttack_TooFewGemsBuyNothingAndElectricOpensBuy()
 	{
 		StartGame();
 		UserPrefs.Gems = 4;
@@ -62,7 +62,7 @@ public class ProgressTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_Quests_ChecksCountDownAndAFinishedQuestPaysAndLeaves()
+	public void Quests_ChecksCountDownAndAFinishedQuestPaysAndLeaves()
 	{
 		StartGame();
 		QuestManager quests = SingletonForScripts<QuestManager>.Instance;
@@ -87,7 +87,7 @@ public class ProgressTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_Rules_NamesMatchByContainmentAndOthersCountNothing()
+	public void Quests_NamesMatchByContainmentAndOthersCountNothing()
 	{
 		StartGame();
 		QuestManager quests = SingletonForScripts<QuestManager>.Instance;
@@ -100,7 +100,7 @@ public class ProgressTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_XpAndLevels_ALevelIsGainedAtItsXpShownAndSaved()
+	public void XpAndLevels_ALevelIsGainedAtItsXpShownAndSaved()
 	{
 		StartGame();
 		LevelManager levels = GameObject.FindWithTag("LevelManager").GetComponent<LevelManager>();
@@ -120,7 +120,7 @@ public class ProgressTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_SpecialAttackCounts_ShownOnTheButtonsBlankAtZeroLockedWhenEmpty()
+	public void SpecialAttackCounts_ShownOnTheButtonsBlankAtZeroLockedWhenEmpty()
 	{
 		StartGame();
 		Text power = Hud.transform.Find("Buttons/PowerAttack").GetComponentInChildren<Text>();
@@ -144,7 +144,7 @@ public class ProgressTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_ColourShop_PreviewThenPayFiveGems()
+	public void ColourShop_PreviewThenPayFiveGems()
 	{
 		StartGame();
 		Make("ColorCamera", Player);
@@ -166,7 +166,7 @@ public class ProgressTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_RateTheGame_FourOrFiveStarsOpenTheReviewFewerCloseThePopup()
+	public void RateTheGame_FourOrFiveStarsOpenTheReviewFewerCloseThePopup()
 	{
 		StartGame();
 		GameObject popup = Spawn("UI/Revive");
@@ -194,7 +194,7 @@ public class ProgressTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_QualitySettings_ShadowsFollowTheSaveAndLevelsMapTo035()
+	public void QualitySettings_ShadowsFollowTheSaveAndLevelsMapTo035()
 	{
 		StartGame();
 		QualitySetting quality = GameObject.FindWithTag("LevelManager").GetComponent<QualitySetting>();

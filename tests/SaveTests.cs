@@ -7,7 +7,7 @@ using Xunit;
 public class SaveTests : GameTest
 {
 	[Fact]
-	public void Job01_StartAGame_FirstRunMakesTheLeaderAndALaterRunRebuildsThePack()
+	public void StartAGame_FirstRunMakesTheLeaderAndALaterRunRebuildsThePack()
 	{
 		StartGame();
 		GameObject leader = Player;
@@ -38,7 +38,7 @@ public class SaveTests : GameTest
 	}
 
 	[Fact]
-	public void Job01_Rules_FromLevel6TheCubGrowsIntoAPartnerOnce()
+	public void StartAGame_FromLevel6TheCubGrowsIntoAPartnerOnce()
 	{
 		UserPrefs.CurrentLevel = 6;
 		UserPrefs.hasCub = true;
@@ -59,7 +59,7 @@ public class SaveTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_SaveAndLoad_EveryFieldAndBothTablesComeBackFromTheFile()
+	public void SaveAndLoad_EveryFieldAndBothTablesComeBackFromTheFile()
 	{
 		foreach (FieldInfo field in SavedFields())
 			field.SetValue(null, field.FieldType == typeof(int) ? 7 : field.FieldType == typeof(float) ? 37.5f
@@ -81,7 +81,7 @@ public class SaveTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_Rules_MissingKeysKeepTheStaticValueAndOnlyKeys1ToCountAreWritten()
+	public void SaveAndLoad_MissingKeysKeepTheStaticValueAndOnlyKeys1ToCountAreWritten()
 	{
 		UserPrefs.Load();
 		Assert.Equal(5, UserPrefs.Gems);
@@ -100,7 +100,7 @@ public class SaveTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_SaveAPackMember_AKnownIdIsOverwrittenInPlace()
+	public void SaveAPackMember_AKnownIdIsOverwrittenInPlace()
 	{
 		StartGame();
 		Controller leader = Player.GetComponent<Controller>();
@@ -112,7 +112,7 @@ public class SaveTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_Rules_ARecordSurvivesSetDataAndSaveDataAndANewIdIsAdded()
+	public void SaveAPackMember_ARecordSurvivesSetDataAndSaveDataAndANewIdIsAdded()
 	{
 		StartGame();
 		Controller partner = Spawn("TRexNPCPrefabs/T-RexPartner").GetComponent<Controller>();

@@ -4,7 +4,7 @@ using Xunit;
 public class SurvivalTests : GameTest
 {
 	[Fact]
-	public void Job04_Survive_StatsFallOnTheirTimersShowOnTheBarsAndHungerKills()
+	public void Survive_StatsFallOnTheirTimersShowOnTheBarsAndHungerKills()
 	{
 		StartGame();
 		PlayerSelectionSystem top = GameObject.Find("TopStats").GetComponent<PlayerSelectionSystem>();
@@ -27,7 +27,7 @@ public class SurvivalTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_Rules_StepsDoubleBelowHalfStaminaOrThirstAndAPartnerDiesWithoutRevive()
+	public void Survive_StepsDoubleBelowHalfStaminaOrThirstAndAPartnerDiesWithoutRevive()
 	{
 		StartGame();
 		Stats.setCurrentStatusForStats(3, 9, 4);
@@ -47,7 +47,7 @@ public class SurvivalTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_HealthAndDeathCountdown_HealthClimbsToMaxAndADeadRowCountsDown()
+	public void HealthAndDeathCountdown_HealthClimbsToMaxAndADeadRowCountsDown()
 	{
 		StartGame();
 		PlayerHealthSystem row = Stats.PlayerStatsHandler;
@@ -68,7 +68,7 @@ public class SurvivalTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_Rules_NoHealthNoRegeneration()
+	public void HealthAndDeathCountdown_NoHealthNoRegeneration()
 	{
 		StartGame();
 		Stats.PlayerStatsHandler.setHealth(0, 100);

@@ -7,7 +7,7 @@ using Xunit;
 public class WidgetTests : GameTest
 {
 	[Fact]
-	public void Job17_Minimap_BlipsSitAtWorldOver1200TimesTheMapAndTheArrowTurns()
+	public void Minimap_BlipsSitAtWorldOver1200TimesTheMapAndTheArrowTurns()
 	{
 		GameObject player = Make("T-Rex", null);
 		player.tag = "Player";
@@ -46,7 +46,7 @@ public class WidgetTests : GameTest
 	}
 
 	[Fact]
-	public void Job21_HealthBarWidget_FillIsCurrentOverTotalAndPointsBelowTheCountShow()
+	public void HealthBarWidget_FillIsCurrentOverTotalAndPointsBelowTheCountShow()
 	{
 		HealthSystem bar = Make("Bar", null, typeof(HealthSystem)).GetComponent<HealthSystem>();
 		bar.HealthBarFillImage = Make("Fill", null, typeof(Image)).GetComponent<Image>();
@@ -59,7 +59,7 @@ public class WidgetTests : GameTest
 	}
 
 	[Fact]
-	public void Job22_UiFades_EveryFormSetsAlphasAndSwitchesButtons()
+	public void UiFades_EveryFormSetsAlphasAndSwitchesButtons()
 	{
 		FadeInOut fade = Make("Fade", null, typeof(FadeInOut)).GetComponent<FadeInOut>();
 		Text[] texts = { Make("Text", null, typeof(Text)).GetComponent<Text>(), null };
@@ -81,7 +81,7 @@ public class WidgetTests : GameTest
 	}
 
 	[Fact]
-	public void Job23_CarryABody_ItHangsFromThePlayerWhoSneaksAndADroppedCubWakes()
+	public void CarryABody_ItHangsFromThePlayerWhoSneaksAndADroppedCubWakes()
 	{
 		StartGame();
 		GameObject body = Spawn("WolfPrefabsRagdoll/Cub");
@@ -107,7 +107,7 @@ public class WidgetTests : GameTest
 	}
 
 	[Fact]
-	public void Job27_SmallBehaviours_DestroyMenusLowGraphicsMoveForwardAndPlayerStats()
+	public void SmallBehaviours_DestroyMenusLowGraphicsMoveForwardAndPlayerStats()
 	{
 		Make("Gone", null, typeof(DestroyObject)).GetComponent<DestroyObject>().destroyTime = 1;
 		GameObject[] menus = { Make("Menu1", null), Make("Menu2", null) };
@@ -141,7 +141,7 @@ public class WidgetTests : GameTest
 	}
 
 	[Fact]
-	public void Job28_MainMenu_ManagersOncePanelsSwitchedWolfTriggersAndEscapeQuits()
+	public void MainMenu_ManagersOncePanelsSwitchedWolfTriggersAndEscapeQuits()
 	{
 		SceneBuilder.RegisterPrefabs();
 		initManager menu = SceneBuilder.MainMenu().GetComponent<initManager>();
@@ -171,7 +171,7 @@ public class WidgetTests : GameTest
 	}
 
 	[Fact]
-	public void Job29_DinosaurRig_KeysSetParametersStatesMoveAndTurnItAndCuesPlaySounds()
+	public void DinosaurRig_KeysSetParametersStatesMoveAndTurnItAndCuesPlaySounds()
 	{
 		GameObject rig = Make("Pachy", null, typeof(Animator), typeof(AudioSource), typeof(LODGroup), typeof(Rigidbody));
 		rig.SetActive(false);

@@ -6,7 +6,7 @@ using Xunit;
 public class WorldTests : GameTest
 {
 	[Fact]
-	public void Job08_WalkIntoTheWorld_WaterOffersDrinkUntilThePlayerLeaves()
+	public void WalkIntoTheWorld_WaterOffersDrinkUntilThePlayerLeaves()
 	{
 		StartGame();
 		Enter("Water");
@@ -19,7 +19,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_Rules_PickupsPayXpCountQuestsAndShieldLasts20Seconds()
+	public void WalkIntoTheWorld_PickupsPayXpCountQuestsAndShieldLasts20Seconds()
 	{
 		StartGame();
 		AudioSource sound = GameObject.FindWithTag("SoundManager").GetComponent<AudioSource>();
@@ -53,7 +53,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_Rules_TheEggAlertsBelowLevel3AndHatchesFrom3()
+	public void WalkIntoTheWorld_TheEggAlertsBelowLevel3AndHatchesFrom3()
 	{
 		StartGame();
 		CanvasGroup panel = GameObject.Find("EggPanel").GetComponent<CanvasGroup>();
@@ -74,7 +74,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_Rules_DenClanSneakGraveyardAndMateButtons()
+	public void WalkIntoTheWorld_DenClanSneakGraveyardAndMateButtons()
 	{
 		StartGame();
 		Enter("StartPosition");
@@ -107,7 +107,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_Rules_APartnerOnlySinksIntoWater()
+	public void WalkIntoTheWorld_APartnerOnlySinksIntoWater()
 	{
 		StartGame();
 		GameObject partner = Spawn("TRexNPCPrefabs/T-RexPartner");
@@ -119,7 +119,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_EatOrStoreARibcage_PiecesGoInOrderUntilItIsEmpty()
+	public void EatOrStoreARibcage_PiecesGoInOrderUntilItIsEmpty()
 	{
 		StartGame();
 		GameObject ribcage = GameObject.Find("Ribcage");
@@ -140,7 +140,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_Dens_RecordsAreSavedLoadedAndShown()
+	public void Dens_RecordsAreSavedLoadedAndShown()
 	{
 		StartGame();
 		DenScript den = GameObject.Find("DenArea4").GetComponent<DenScript>();
@@ -158,7 +158,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void Job24_Cub_ItsAreaPointsGoToItsTreeAndItLeavesAtLevel7()
+	public void Cub_ItsAreaPointsGoToItsTreeAndItLeavesAtLevel7()
 	{
 		UserPrefs.hasCub = true;
 		StartGame();
@@ -178,7 +178,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void Job25_WakeAndFreezeEnemies_InRangeTheyRunOutOfRangeTheyStop()
+	public void WakeAndFreezeEnemies_InRangeTheyRunOutOfRangeTheyStop()
 	{
 		GameObject range = Make("Range", null, typeof(Collider), typeof(ActiveObjectInRange));
 		GameObject enemy = Make("Enemy", null, typeof(Collider), typeof(NavMeshAgent), typeof(BehaviorTree), typeof(Animator));
@@ -191,7 +191,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void Job26_LabelsAndBillboards_TurnToTheCameraWhileSeen()
+	public void LabelsAndBillboards_TurnToTheCameraWhileSeen()
 	{
 		GameObject camera = Make("Camera", null, typeof(Camera));
 		camera.tag = "MainCamera";
